@@ -14,9 +14,9 @@ public class StartLevel : MonoBehaviour
     private int nextScene = 1;
     
     private void OnEnable(){
-        // Play opens the first build index from 1 to 51 with no saved stars. If every one has
+        // Play opens the first build index from 1 to 50 with no saved stars. If every one has
         // stars, it stays at 1.
-        for(int i = 1; i < 52; i++)
+        for(int i = 1; i < 51; i++)
             {
             if(StarUtil.LoadStarsForLevel(i) < 1)
             {
