@@ -235,18 +235,16 @@ namespace UnityEngine
         private static readonly List<(MonoBehaviour owner, IEnumerator routine, double until)> coroutines = new();
         private static readonly Dictionary<(Type, string), MethodInfo> methods = new();
         private static GameObject pressed;
-        internal static double now;
+        private static double now;
 
         public static void Reset()
         {
-            foreach (GameObject o in objects.ToList())
-            {
-                o.kept = false;
-            }
+            objects.ForEach(o => o.kept = false);
             Unload();
             coroutines.Clear();
             SceneManager.Reset();
             Input.Reset();
+            Input.mousePosition = default;
             PlayerPrefs.DeleteAll();
             now = Time.deltaTime = 0;
             pressed = null;
