@@ -170,9 +170,13 @@ public class PlayingManager : MonoBehaviour
 
     void LevelStart()
     {
-        // Handles are looked up again because pieces added from the inventory after load bring new
-        // ones. Only active handles are found.
-        handles = GameObject.FindGameObjectsWithTag("Handle");
+        // Pieces and handles are looked up again because pieces added from the inventory after load
+        // bring new ones. Only active handles are found, so not while playing, when they are hidden.
+        movableObjects = GameObject.FindGameObjectsWithTag("MovableObject");
+        if (!Playing)
+        {
+            handles = GameObject.FindGameObjectsWithTag("Handle");
+        }
 
         // Triggers are turned off so the pieces act as solid bodies during the run.
         EnableTriggerOnMovableObjects(false);
@@ -213,6 +217,8 @@ public class PlayingManager : MonoBehaviour
         coin.transform.position = coinPosition;
 
         coin.SetActive(true);
+        // The coin taken on the failed try no longer counts.
+        PlayerController.coinCollected = false;
     }
 
     /// <summary>

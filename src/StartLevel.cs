@@ -61,6 +61,8 @@ public class StartLevel : MonoBehaviour
             // 0 equals the unsaved default, so every level reads as unplayed.
             PlayerPrefs.SetInt(sceneName, 0);
         }
+        // Play then opens level 1 again.
+        OnEnable();
     }
 
     public void FinishedEveryLevelClicked(int n)

@@ -81,7 +81,7 @@ public class LevelTests : GameTest
     [Fact]
     public void KillerSendsTheLevelBackToEditMode()
     {
-        Run("key space", "hit Ball Coin");
+        Run("drag 1 5 6", "key space", "key space", "hit Ball Coin");
         Ball.transform.position = new Vector3(4, -2, 0);
         Run("hit Ball Killer");
         Assert.True(Ball.activeSelf);
@@ -90,6 +90,8 @@ public class LevelTests : GameTest
         AssertAt(0, 4, Ball);
         Assert.NotNull(Find("StartPortal"));
         AssertAt(2, 2, Find("Coin"));
+        Assert.True(Find("Plank(Clone)").GetComponent<Collider2D>().isTrigger);
+        Assert.Equal(2, GameObject.FindGameObjectsWithTag("Handle").Length);
         Assert.Contains("Sound: KillerHit", Output);
     }
 
@@ -114,7 +116,7 @@ public class LevelTests : GameTest
     {
         Run("key space", "hit Ball GoalPortal");
         Assert.Equal(2, Stars(7));
-        Run("click Replay", "key space", "hit Ball OutOfBounds", "key space", "hit Ball GoalPortal");
+        Run("click Replay", "key space", "hit Ball Coin", "hit Ball OutOfBounds", "key space", "hit Ball GoalPortal");
         Assert.Equal(1, Stars(7));
     }
 
