@@ -20,12 +20,10 @@ public class LevelSelection : MonoBehaviour
         foreach (GameObject item in levels)
         {
             // add a listener
-            var g = item;
-
             item.GetComponent<Button>().onClick.AddListener(() =>
             {
                 // The label number is used directly as the scene build index to load.
-                ButtonLevelClick(short.Parse(g.GetComponentInChildren<Text>().text));
+                ButtonLevelClick(short.Parse(item.GetComponentInChildren<Text>().text));
             });
 
             cl = item.GetComponentInChildren<Text>().text;
@@ -45,19 +43,19 @@ public class LevelSelection : MonoBehaviour
     {
         int stars = StarUtil.LoadStarsForLevel(i);
 
-        foreach (Transform water in level.transform )
+        foreach (Transform child in level.transform )
         {
-            if (water.name.EndsWith("1") && stars < 1)
+            if (child.name.EndsWith("1") && stars < 1)
             {
-                water.gameObject.SetActive(false);
+                child.gameObject.SetActive(false);
             }
-            if (water.name.EndsWith("2") && stars < 2)
+            if (child.name.EndsWith("2") && stars < 2)
             {
-                water.gameObject.SetActive(false);
+                child.gameObject.SetActive(false);
             }
-            if (water.name.EndsWith("3") && stars < 3)
+            if (child.name.EndsWith("3") && stars < 3)
             {
-                water.gameObject.SetActive(false);
+                child.gameObject.SetActive(false);
             }
         }
     }
@@ -68,10 +66,10 @@ public class LevelSelection : MonoBehaviour
         SceneManager.LoadScene(0);
     }
 
-    public void ButtonLevelClick(int u)
+    public void ButtonLevelClick(int buildIndex)
     {
         FindObjectOfType<AudioManager>().Play("ButtonClicked");
-        SceneManager.LoadScene(u);
+        SceneManager.LoadScene(buildIndex);
     }
 
     /// <summary>
