@@ -6,9 +6,9 @@ public class GameEnd : MonoBehaviour
     /// <summary>
     /// OnCollisionEnter is the 3D callback, so it needs 3D colliders and a Rigidbody.
     /// </summary>
-    void OnCollisionEnter(Collision exampleCol)
+    void OnCollisionEnter(Collision collision)
     {
-        if (exampleCol.collider.tag == "Levelend")
+        if (collision.collider.tag == "Levelend")
         {
             SceneManager.LoadScene("Level 1");
         }

@@ -78,20 +78,20 @@ public class PlayerController : MonoBehaviour
     }
 
 
-    void OnCollisionEnter2D(Collision2D othercollider)
+    void OnCollisionEnter2D(Collision2D collision)
     {
-        if (othercollider.gameObject.CompareTag("MovableObject") || othercollider.gameObject.CompareTag("RotationPlank") || othercollider.gameObject.CompareTag("Platform"))
+        if (collision.gameObject.CompareTag("MovableObject") || collision.gameObject.CompareTag("RotationPlank") || collision.gameObject.CompareTag("Platform"))
         {
             // Remembering the last object hit stops repeated sounds while the ball rests on one
             // plank. A different object plays the sound again.
-            if(othercollider.gameObject != otherObject)
+            if(collision.gameObject != otherObject)
             {
                 FindObjectOfType<AudioManager>().Play("PlankHit");
-                otherObject = othercollider.gameObject;
+                otherObject = collision.gameObject;
             }
             
         }
-        if(othercollider.gameObject.CompareTag("BouncingPlank"))
+        if(collision.gameObject.CompareTag("BouncingPlank"))
         {
             FindObjectOfType<AudioManager>().Play("BouncyPlankHit");
         }
