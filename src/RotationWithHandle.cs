@@ -32,10 +32,10 @@ public class RotationWithHandle : MonoBehaviour
             Vector2 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             Vector2 targetPos = transform.parent.position; 
             
-            Vector2 realMousePos2 = mousePos - targetPos;
+            Vector2 direction = mousePos - targetPos;
 
             // Points the parent's up axis at the cursor, so the parent turns, not the handle.
-            transform.parent.up = realMousePos2;
+            transform.parent.up = direction;
         }
     }
 }
